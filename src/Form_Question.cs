@@ -39,6 +39,7 @@ namespace RIDMaid_Reviewer
         {
             lab_question.Text = words[current].chinese;
             text_answer.Text = "";
+            text_answer.Focus();
         }
 
         private void btn_ok_Click(object sender, System.EventArgs e)

@@ -74,7 +74,7 @@ namespace RIDMaid_Reviewer
                 form_removeKnown.list_removeFrom.Items.Add(drawers.name);
             }
             // 设定当前界面为选中index
-            form_hall.list_drawer.SelectedIndex = selected;
+            form_hall.list_drawer.SelectedIndex = Math.Min(selected, warehouse.Count - 1);
         }
 
         // 刷新表格数据
@@ -161,9 +161,9 @@ namespace RIDMaid_Reviewer
             var newList = new List<T>();
             foreach (var item in list)
             {
-                // Random.Next(0) returns 0, so the first item goes in at index 0. Each later item
-                // is inserted at a random position below the current count.
-                newList.Insert(random.Next(newList.Count), item);
+                // Random.Next(1) returns 0, so the first item goes in at index 0. Each later item
+                // is inserted at a random position up to and including the current count.
+                newList.Insert(random.Next(newList.Count + 1), item);
             }
             return newList;
         }

@@ -85,10 +85,16 @@ public class ReviewerTests
     public void RemoveListRemovesTheSelectedOne()
     {
         reset("A", "B");
+        Reference.newWord(new Word("apple", "苹果"));
         hall.list_drawer.SelectedIndex = 2;
         hall.btn_removeDrawer.PerformClick();
         Assert.Equal(new[] { "Warehouse", "A" }, lists());
         Assert.Equal(0, hall.list_drawer.SelectedIndex);
+        // the selected list is the last one: the selection moves to the new last list
+        hall.list_drawer.SelectedIndex = 1;
+        Reference.removeDrawer(1);
+        Assert.Equal(0, hall.list_drawer.SelectedIndex);
+        Assert.Equal(new[] { "apple" }, rows());
     }
 
     [Fact]
