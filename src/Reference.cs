@@ -150,7 +150,7 @@ namespace RIDMaid_Reviewer
             for (int i = start; i < str.Length; i++)
                 if (str[i] == sym) return i;
             // The caller must handle the case where sym does not occur after start.
-            throw new System.IndexOutOfRangeException(); ;
+            throw new System.IndexOutOfRangeException();
         }
 
         // 将传入的List乱序后返回
